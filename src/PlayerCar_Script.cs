@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Heyzap;
 
 [System.Serializable]
 public class PlayerCar_Script : MonoBehaviour
@@ -87,6 +88,13 @@ public class PlayerCar_Script : MonoBehaviour
         nonplay
     }
     egamestate gmstate = egamestate.play;
+    public enum eDialogs
+    {
+        Success,
+        Crashed,
+        TimeOver,
+        Paused
+    }
     public static float xAxis;
     public AudioSource aud;
     public AudioClip diconnectbodysounds;
