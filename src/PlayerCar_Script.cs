@@ -375,11 +375,13 @@ public class PlayerCar_Script : MonoBehaviour
             // The score is the seconds left from timeDuration at the moment startTime froze. For
             // example, 160 - 41 gives 119.
             score = (int)(timeDuration - startTime);
-            // Saved progress per car only rises. A missing key reads as 1, so the first completed
-            // level is always written.
+            // The picker draws the level's stars from this score.
+            PlayerPrefs.SetInt("Level" + SmoothFollow.level, score);
+            // Saved progress per car only rises, and opens the next level. A missing key reads as
+            // 1, so the first completed level is always written.
             if(PlayerPrefs.GetInt(GameManager.SelectedCarTag,1) <= SmoothFollow.level)
             {
-                PlayerPrefs.SetInt(GameManager.SelectedCarTag, SmoothFollow.level);
+                PlayerPrefs.SetInt(GameManager.SelectedCarTag, SmoothFollow.level + 1);
                 PlayerPrefs.Save();
             }
             GetComponent<tuchsteering>().enabled = false;
