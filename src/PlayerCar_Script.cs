@@ -288,10 +288,15 @@ public class PlayerCar_Script : MonoBehaviour
 		{
             EndTracking(tracker);
         }  
-        // Escape toggles pause, which also covers the Android back key.
+        // Escape toggles pause, which also covers the Android back key; it resumes as the Resume
+        // button does.
         if(Input.GetKeyDown(KeyCode.Escape))
             if(isPaused)
+            {
+                gmstate = egamestate.play;
                 isPaused = false;
+                Time.timeScale = 1;
+            }
             else isPaused = true;
         // The park check runs every frame, so levelCompleted becomes true as soon as the car
         // enters the zone. Nothing in this method sets it back to false.
