@@ -75,7 +75,8 @@ public static class Program
 				fingers[lifted.fingerId] = lifted;
 				break;
 			case "axis":
-				Input.axes[words[1]] = Number(words[2]);
+				// Axis names hold spaces, as in "Mouse X".
+				Input.axes[string.Join(" ", words[1..^1])] = Number(words[^1]);
 				break;
 			case "mouse":
 				string method = words[2] == "enter" ? "OnMouseEnter" : words[2] == "exit" ? "OnMouseExit" : "OnMouseDown";
@@ -134,7 +135,8 @@ public static class Program
 			{
 				object value = member is FieldInfo field ? field.GetValue(component)
 					: member is PropertyInfo property && property.GetIndexParameters().Length == 0 ? property.GetValue(component) : null;
-				if (Simple(value) && member.DeclaringType != typeof(Object)) Console.WriteLine(type.Name + "." + member.Name + "=" + (value is float f ? f.ToString("0.###") : value));
+				// Adding 0 prints a negative zero as 0.
+				if (Simple(value) && member.DeclaringType != typeof(Object)) Console.WriteLine(type.Name + "." + member.Name + "=" + (value is float f ? (f + 0f).ToString("0.###") : value));
 			}
 		}
 	}

@@ -175,6 +175,18 @@ namespace UnityEngine
             foreach (var coroutine in coroutines.ToArray())
                 if (!coroutine.routine.MoveNext()) coroutines.Remove(coroutine);
             Each(live, "LateUpdate");
+            // As in the engine, a click gets its own OnGUI pass before the pass that draws the frame.
+            if (Input.click != null)
+            {
+                GUIPass(live);
+                Input.click = null;
+            }
+            GUIPass(live);
+            EndFrame();
+        }
+
+        static void GUIPass(List<Behaviour> live)
+        {
             GUI.drawn.Clear();
             GUI.clickUsed = false;
             foreach (Behaviour b in live)
@@ -183,7 +195,6 @@ namespace UnityEngine
                     GUI.Reset();
                     Send(b, "OnGUI");
                 }
-            EndFrame();
         }
 
         static bool Running(Behaviour b) => b.enabled && b.gameObject.active;
