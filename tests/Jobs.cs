@@ -46,7 +46,7 @@ public class Jobs
 	{
 		string play = Run("click 1100 140; gui");
 		Assert.Contains("texture loading 38.4 432 384 72", play);
-		Assert.Contains("scene Car-Selection", play);
+		Assert.Contains("sound menu_click\nscene Car-Selection", play);
 		string others = Run("click 1100 250; click 1100 360; click 1100 590; frames 1");
 		Assert.Single(Values(others, "url market://details?id="));
 		Assert.Single(Values(others, "url https://play.google.com/store/apps/developer?id="));
