@@ -111,7 +111,7 @@ public static class Program
 		foreach (Component component in Named(name).components.ToArray()) Engine.Send(component, method, args);
 	}
 
-	/// <summary>One frame with this input; then began and moved fingers stay, ended ones go, and key presses end.</summary>
+	/// <summary>One frame with this input; then began and moved fingers stay, ended ones go, and key presses end (the engine ends the click).</summary>
 	static void Frame()
 	{
 		Input.touches = fingers.Values.ToArray();
@@ -121,7 +121,6 @@ public static class Program
 			else fingers[touch.fingerId] = new Touch { fingerId = touch.fingerId, position = touch.position, phase = TouchPhase.Stationary };
 		Input.down.Clear();
 		Input.up.Clear();
-		Input.click = null;
 	}
 
 	static void Show(GameObject o)
