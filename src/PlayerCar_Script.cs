@@ -458,8 +458,8 @@ public class PlayerCar_Script : MonoBehaviour
         }
         // RotateAroundPivot changes GUI.matrix, so the wheel texture is drawn turned by rotAngle
         // around pivot.
-        GUIUtility.RotateAroundPivot(rotAngle, pivot);
         Matrix4x4 matrix = GUI.matrix;
+        GUIUtility.RotateAroundPivot(rotAngle, pivot);
         GUI.DrawTexture(rect, steeringTexture);
         GUI.matrix = matrix;
     }
