@@ -252,8 +252,8 @@ public class PlayerCar_Script : MonoBehaviour
         // wheel, and a simplevaue of 0 leaves the wheels unpowered.
         FrontLeftWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * simplevaue);
         FrontRightWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * simplevaue);
-        FrontLeftWheel.brakeTorque = brakevaue;
-        FrontRightWheel.brakeTorque = brakevaue;
+        FrontLeftWheel.brakeTorque = Mathf.Max(FrontLeftWheel.brakeTorque, brakevaue);
+        FrontRightWheel.brakeTorque = Mathf.Max(FrontRightWheel.brakeTorque, brakevaue);
         // Only the front wheels steer, at 10 degrees per unit of xAxis.
         FrontLeftWheel.steerAngle = 10 * xAxis;
         FrontRightWheel.steerAngle = 10 * xAxis;            
