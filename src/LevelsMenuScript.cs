@@ -83,6 +83,8 @@ public class LevelsMenuScript : MonoBehaviour {
 		w = Screen.width ;
 		h = Screen.height;
 		PlayerPrefs.SetInt("LockedLevel1", 1);
+		// The game's dialogs stop time, and their Levels buttons come here; the menus run with it.
+		Time.timeScale = 1;
 		
 		// Requires an AudioSource on this GameObject, since every button click plays its clip.
 		mAudioSource = (AudioSource)(transform.gameObject.GetComponent(typeof(AudioSource)));

@@ -204,13 +204,15 @@ public class Jobs
 	public void PauseStopsTimeUntilResumed()
 	{
 		string output = Run(ToLevel1 + "frames 30; gui; key Escape; frames 60; gui; key Escape; gui; click 70 60; frames 1; click 640 310; frames 1; gui; "
-			+ "click 70 60; click 640 425; frames 1; click 70 60; click 640 540; frames 1");
+			+ "click 70 60; click 640 425; frames 1; click 70 60; click 640 540; frames 1; click 200 40; click 1100 140; frames 30; show Showcase");
 		Assert.Equal(new[] { "\"2:58\"", "\"2:58\"", "\"2:58\"" }, Values(output, "box ").Select(box => box.Split(' ')[0]));
 		Assert.Contains("texture pause-menu-frame 320 144 640 504", output);
 		// Once a level, and once at the start of LevelsMenu.
 		Assert.Equal(3, Count(output, "ad heyzap interstitial"));
 		Assert.Equal(2, Count(output, "scene GamePlay"));
 		Assert.Contains("scene LevelsMenu", output);
+		// Time runs again in the menus: the showcase turns.
+		Assert.Contains("Showcase position=(0, 0, 0) rotation=(0, 4, 0)", output);
 	}
 
 	static float[] Vector(string shown) =>
