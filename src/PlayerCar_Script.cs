@@ -68,8 +68,8 @@ public class PlayerCar_Script : MonoBehaviour
     public float MinEngineRPM = 100;
     public static bool crashed = true;
     public static bool cemratuch = true;
-    public static float simplevaue;
-    public static float brakevaue;
+    public static float throttleValue;
+    public static float brakeValue;
     float EngineRPM = 0;
     public GUISkin mainskin;
     bool doWindow0 = false;
@@ -245,15 +245,15 @@ public class PlayerCar_Script : MonoBehaviour
         {
             audio.pitch = 2f;
         }
-        // This runs before the motor torque is set because it negates the static simplevaue in
+        // This runs before the motor torque is set because it negates the static throttleValue in
         // place for the listed tags. The torque below uses that flipped sign.
         setMotorTorqueSign();
         // Torque falls as the gear ratio rises. For example, 50 / 2 * 1 gives 25 on each front
-        // wheel, and a simplevaue of 0 leaves the wheels unpowered.
-        FrontLeftWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * simplevaue);
-        FrontRightWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * simplevaue);
-        FrontLeftWheel.brakeTorque = Mathf.Max(FrontLeftWheel.brakeTorque, brakevaue);
-        FrontRightWheel.brakeTorque = Mathf.Max(FrontRightWheel.brakeTorque, brakevaue);
+        // wheel, and a throttleValue of 0 leaves the wheels unpowered.
+        FrontLeftWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * throttleValue);
+        FrontRightWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear] * throttleValue);
+        FrontLeftWheel.brakeTorque = Mathf.Max(FrontLeftWheel.brakeTorque, brakeValue);
+        FrontRightWheel.brakeTorque = Mathf.Max(FrontRightWheel.brakeTorque, brakeValue);
         // Only the front wheels steer, at 10 degrees per unit of xAxis.
         FrontLeftWheel.steerAngle = 10 * xAxis;
         FrontRightWheel.steerAngle = 10 * xAxis;            
@@ -307,7 +307,7 @@ public class PlayerCar_Script : MonoBehaviour
         string vName = gameObject.tag.ToString();
         if (vName == "Aventador" || vName == "Ferrociari" || vName == "Houdu GT" || vName == "RoadStreamer")
         {
-            simplevaue = -simplevaue;
+            throttleValue = -throttleValue;
         }
     }
     public virtual void checkCarParkAtPosition()

@@ -103,7 +103,7 @@ public class TouchTracker
 			if (PlayerCar_Script.isParkingGear == result)
 			{
 				
-				PlayerCar_Script.simplevaue = -0.9f;
+				PlayerCar_Script.throttleValue = -0.9f;
 				
 			}
 			else
@@ -120,7 +120,7 @@ public class TouchTracker
 		{
 			if (!PlayerCar_Script.isParkingGear)
 			{
-				PlayerCar_Script.simplevaue = 0.9f;
+				PlayerCar_Script.throttleValue = 0.9f;
 			}
 			else
 			{
@@ -136,8 +136,8 @@ public class TouchTracker
 			
 		if (brake == result)
 		{
-			PlayerCar_Script.brakevaue = 80;
-			PlayerCar_Script.brakevaue = 80;
+			PlayerCar_Script.brakeValue = 80;
+			PlayerCar_Script.brakeValue = 80;
 		}
 		
 	
@@ -158,22 +158,22 @@ public class TouchTracker
 		{
 			moveForward = false;
 			PlayerCar_Script.ForwardButtonPressed = false;
-			PlayerCar_Script.simplevaue = 0;
+			PlayerCar_Script.throttleValue = 0;
 		}
 		
 		if(moveBackward)
 		{
 			moveBackward = false;
 			PlayerCar_Script.ForwardButtonPressed = false;
-			PlayerCar_Script.simplevaue = 0;
+			PlayerCar_Script.throttleValue = 0;
 		}
 		
 		if(brake)
 		{
 			brake = false;
 			PlayerCar_Script.BrakeButtonPressed = false;
-			PlayerCar_Script.brakevaue = 0;
-			PlayerCar_Script.brakevaue = 0;
+			PlayerCar_Script.brakeValue = 0;
+			PlayerCar_Script.brakeValue = 0;
 		}
 		
 		Vector2 delta = touch.position - firstTouch.position;

@@ -70,9 +70,9 @@ public class Rules
 		foreach (var (tag, sign) in new[] { ("Aventador", -1), ("Ferrociari", -1), ("Houdu GT", -1), ("RoadStreamer", -1), ("Lingo", 1) })
 		{
 			car.gameObject.tag = tag;
-			PlayerCar_Script.simplevaue = 0.9f;
+			PlayerCar_Script.throttleValue = 0.9f;
 			car.setMotorTorqueSign();
-			Assert.Equal(sign * 0.9f, PlayerCar_Script.simplevaue);
+			Assert.Equal(sign * 0.9f, PlayerCar_Script.throttleValue);
 		}
 	}
 
@@ -94,21 +94,21 @@ public class Rules
 	{
 		TouchTracker pedal = new TouchTracker(Finger(0, 1150, 570, TouchPhase.Began));
 		Assert.True(PlayerCar_Script.ForwardButtonPressed);
-		Assert.Equal(-0.9f, PlayerCar_Script.simplevaue);
+		Assert.Equal(-0.9f, PlayerCar_Script.throttleValue);
 		TouchTracker gear = new TouchTracker(Finger(1, 1160, 340, TouchPhase.Began));
 		Assert.False(PlayerCar_Script.isParkingGear);
 		pedal.Update(Finger(0, 1150, 570, TouchPhase.Stationary));
 		Assert.True(pedal.moveBackward);
-		Assert.Equal(0.9f, PlayerCar_Script.simplevaue);
+		Assert.Equal(0.9f, PlayerCar_Script.throttleValue);
 		TouchTracker brake = new TouchTracker(Finger(2, 900, 630, TouchPhase.Began));
-		Assert.Equal(80, PlayerCar_Script.brakevaue);
+		Assert.Equal(80, PlayerCar_Script.brakeValue);
 		gear.End();
 		pedal.End();
 		Assert.False(PlayerCar_Script.ForwardButtonPressed);
-		Assert.Equal(0, PlayerCar_Script.simplevaue);
-		Assert.Equal(80, PlayerCar_Script.brakevaue);
+		Assert.Equal(0, PlayerCar_Script.throttleValue);
+		Assert.Equal(80, PlayerCar_Script.brakeValue);
 		brake.End();
-		Assert.Equal(0, PlayerCar_Script.brakevaue);
+		Assert.Equal(0, PlayerCar_Script.brakeValue);
 	}
 
 	[Fact]
