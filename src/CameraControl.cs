@@ -78,7 +78,7 @@ public class CameraControl : MonoBehaviour {
 		bool scriptbool =true;
 	    if (target != null && CamButtonDown)
 		{
-	        if (PlayerCar_Script.cemratuch == scriptbool)
+	        if (PlayerCar_Script.cameraTouch == scriptbool)
 	        {
 	            // 0.02 scales axis deltas, so at xSpeed 150 one axis unit turns 3 degrees.
 	            x += Input.GetAxis("Mouse X") * xSpeed * 0.02f ;   

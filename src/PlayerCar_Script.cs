@@ -67,7 +67,7 @@ public class PlayerCar_Script : MonoBehaviour
     public float MaxEngineRPM = 300;
     public float MinEngineRPM = 100;
     public static bool crashed = true;
-    public static bool cemratuch = true;
+    public static bool cameraTouch = true;
     public static float throttleValue;
     public static float brakeValue;
     float EngineRPM = 0;
@@ -444,7 +444,7 @@ public class PlayerCar_Script : MonoBehaviour
     /// <summary>
     /// Either toggle state keeps the car in gear 0. The toggle only chooses which texture is drawn.
     /// </summary>
-    public virtual void steringHandler()
+    public virtual void steeringHandler()
     {
         if (isParkingGear)
         {
@@ -607,7 +607,7 @@ public class PlayerCar_Script : MonoBehaviour
         if (cameraCurrentView == eCameraAngles.Normal)
         {
             CameraViewChanged = true;
-            cemratuch = true;
+            cameraTouch = true;
             transform.FindChild("Camera").transform.position = transform.position;
             transform.FindChild("Camera").transform.rotation = Quaternion.identity;
             transform.FindChild("Camera").transform.rotation = transform.rotation;
@@ -619,7 +619,7 @@ public class PlayerCar_Script : MonoBehaviour
         }
         else if (cameraCurrentView == eCameraAngles.topview)
         {
-            cemratuch = false;
+            cameraTouch = false;
             transform.FindChild("Camera").transform.Rotate(new Vector3(-21.80141f, 0, 0));
             transform.FindChild("Camera").transform.Translate(new Vector3(0, 14, 8));
             transform.FindChild("Camera").transform.Rotate(new Vector3(70, 0, 0));
@@ -627,7 +627,7 @@ public class PlayerCar_Script : MonoBehaviour
         }
         else if (cameraCurrentView == eCameraAngles.steeringview)
         {
-            cemratuch = false;
+            cameraTouch = false;
             transform.FindChild("Camera").transform.Translate(new Vector3(-5.8f, 20, 20.08f));
             transform.FindChild("Camera").transform.Rotate(new Vector3(75.7f, 177.5075f, -4.945145E-06f));
             cameraCurrentView = eCameraAngles.Normal;
@@ -636,7 +636,7 @@ public class PlayerCar_Script : MonoBehaviour
         }
         else if (cameraCurrentView == eCameraAngles.SmoothFollow)
         {
-            cemratuch = false;
+            cameraTouch = false;
             // Only the SmoothFollow step re-enables automatic following.
             transform.FindChild("Camera").GetComponent<SmoothFollow>().enabled = true;
             cameraCurrentView = eCameraAngles.Normal;

@@ -60,6 +60,6 @@ public class tuchsteering : MonoBehaviour {
 	}
 
 	void OnGUI () {
-		car.steringHandler();
+		car.steeringHandler();
 	}
 }
