@@ -87,7 +87,7 @@ public static class Scenes
 		player.GearRatio = new float[] { 2, 1.5f, 1.2f, 1 };
 		player.mFont = Blank<Font>("hud-font");
 		player.mainskin = Blank<GUISkin>("hud-skin");
-		car.AddComponent<tuchsteering>();
+		car.AddComponent<TouchSteering>();
 		player.FrontLeftWheel = Wheel(car, "FrontLeftWheel", -0.8f);
 		player.FrontRightWheel = Wheel(car, "FrontRightWheel", 0.8f);
 

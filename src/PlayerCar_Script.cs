@@ -389,7 +389,7 @@ public class PlayerCar_Script : MonoBehaviour
                 PlayerPrefs.SetInt(GameManager.SelectedCarTag, SmoothFollow.level + 1);
                 PlayerPrefs.Save();
             }
-            GetComponent<tuchsteering>().enabled = false;
+            GetComponent<TouchSteering>().enabled = false;
             gmstate = egamestate.nonplay;
             ShowDialog(eDialogs.Success);                
             audio.mute = true;
@@ -406,7 +406,7 @@ public class PlayerCar_Script : MonoBehaviour
             }
                 print("crashed");
             gmstate = egamestate.nonplay;
-            GetComponent<tuchsteering>().enabled = false;
+            GetComponent<TouchSteering>().enabled = false;
             ShowDialog(eDialogs.Crashed);
             audio.mute = true;
         }
@@ -421,7 +421,7 @@ public class PlayerCar_Script : MonoBehaviour
                 is_death_add_shown = true;
             }
             gmstate = egamestate.nonplay;
-            GetComponent<tuchsteering>().enabled = false;
+            GetComponent<TouchSteering>().enabled = false;
             print("time over");
             ShowDialog(eDialogs.TimeOver);                
             audio.mute = true;

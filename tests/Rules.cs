@@ -51,7 +51,7 @@ public class Rules
 	public void GearsShiftUpOnOverspeedAndDownOnUnderspeed()
 	{
 		// The wheel's OnGUI holds gear 0 for the drawing; without it the shift stays visible.
-		car.GetComponent<tuchsteering>().enabled = false;
+		car.GetComponent<TouchSteering>().enabled = false;
 		car.FrontLeftWheel.rpm = car.FrontRightWheel.rpm = 200;
 		Frames(1);
 		// 200 x 2 reaches 300, and 1.2 is the first ratio that keeps it below.

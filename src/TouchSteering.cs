@@ -7,7 +7,7 @@ using UnityEngine;
 /// wheelFreeSpeed degrees a second. The state lives in PlayerCar_Script's wheel fields, whose
 /// Update turns xAxis into the front wheels' steerAngle.
 /// </summary>
-public class tuchsteering : MonoBehaviour {
+public class TouchSteering : MonoBehaviour {
 
 	PlayerCar_Script car;
 	int fingerId;
