@@ -53,9 +53,9 @@ public class CameraControl : MonoBehaviour {
 			{
 					// Only touches starting between a 230-pixel left strip and a 220-pixel right
 					// strip orbit the camera; at 1280 wide, x runs from 230 to 1060.
-					Rect MyCamButton = new Rect(230,0, (Screen.width-450),Screen.height);
-					Vector2 TouchPODown = new Vector2(touch.position.x, Screen.height - touch.position.y); // flip y since rects use screen coordinates
-					if (MyCamButton.Contains(TouchPODown)) 
+					Rect orbitArea = new Rect(230,0, (Screen.width-450),Screen.height);
+					Vector2 touchPosition = new Vector2(touch.position.x, Screen.height - touch.position.y); // flip y since rects use screen coordinates
+					if (orbitArea.Contains(touchPosition)) 
 					{	CamButtonDown = true; } else {CamButtonDown = false; }
 				}	
        
@@ -75,10 +75,9 @@ public class CameraControl : MonoBehaviour {
 	/// </summary>
 	public void LateUpdate()
 	{
-		bool scriptbool =true;
 	    if (target != null && CamButtonDown)
 		{
-	        if (PlayerCar_Script.cameraTouch == scriptbool)
+	        if (PlayerCar_Script.cameraTouch)
 	        {
 	            // 0.02 scales axis deltas, so at xSpeed 150 one axis unit turns 3 degrees.
 	            x += Input.GetAxis("Mouse X") * xSpeed * 0.02f ;   

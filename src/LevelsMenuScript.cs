@@ -147,7 +147,7 @@ public class LevelsMenuScript : MonoBehaviour {
 	{
 		// A level never played reads 0 here and shows three empty stars.
 		int stars = PlayerPrefs.GetInt("Level" + level);
-		LTRect rectt = new LTRect(x * w , y * h,0.17f * w,0.2f * h);
+		LTRect cellRect = new LTRect(x * w , y * h,0.17f * w,0.2f * h);
 		var LevelLocked = true;
 		// A level is open when its number is no higher than the int stored under
 		// GameManager.SelectedCarTag. With nothing stored, the default of 1 leaves only level 1
@@ -161,7 +161,7 @@ public class LevelsMenuScript : MonoBehaviour {
 			
 		
 		// Inside the group, all rects are relative to the cell's top-left corner.
-		GUI.BeginGroup(rectt.rect);
+		GUI.BeginGroup(cellRect.rect);
 		if (!LevelLocked )
 		{
 			Rect rect = new Rect(0, 0, 0.16f * w,0.2f * h);
