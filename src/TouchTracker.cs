@@ -41,7 +41,6 @@ public class TouchTracker
 	
 	public virtual void  Begin (Touch touch)
 	{
-		bool result = true;
 		// Touch y starts at the bottom and GUI y at the top, hence Screen.height minus y.
 		if ((PlayerCar_Script.btnForwardRect).Contains( new Vector2(touch.position.x, Screen.height - touch.position.y)))
 		{
@@ -49,13 +48,13 @@ public class TouchTracker
 			
 			// ForwardButtonPressed was just set, so only isParkingGear decides: set means
 			// moveForward, clear means moveBackward.
-			if ((PlayerCar_Script.isParkingGear == result) && (PlayerCar_Script.ForwardButtonPressed == result))//check if forwardbutton is clicked
+			if (PlayerCar_Script.isParkingGear && PlayerCar_Script.ForwardButtonPressed)//check if forwardbutton is clicked
 			{
 				moveForward = true;
 	
 			}
 			
-			else if ((!PlayerCar_Script.isParkingGear) && (PlayerCar_Script.ForwardButtonPressed == result))
+			else if (!PlayerCar_Script.isParkingGear && PlayerCar_Script.ForwardButtonPressed)
 			{
 				moveBackward = true;
 				
@@ -90,7 +89,6 @@ public class TouchTracker
 	public virtual void  Update (Touch touch)
 	{	
 		
-		bool result = true;
 		this.touch = touch;
 			
 		isDirty = true;
@@ -100,7 +98,7 @@ public class TouchTracker
 		// takes effect on the next Update.
 		if (moveForward)
 		{
-			if (PlayerCar_Script.isParkingGear == result)
+			if (PlayerCar_Script.isParkingGear)
 			{
 				
 				PlayerCar_Script.throttleValue = -0.9f;
@@ -134,9 +132,8 @@ public class TouchTracker
 		}
 	
 			
-		if (brake == result)
+		if (brake)
 		{
-			PlayerCar_Script.brakeValue = 80;
 			PlayerCar_Script.brakeValue = 80;
 		}
 		
@@ -172,7 +169,6 @@ public class TouchTracker
 		{
 			brake = false;
 			PlayerCar_Script.BrakeButtonPressed = false;
-			PlayerCar_Script.brakeValue = 0;
 			PlayerCar_Script.brakeValue = 0;
 		}
 		
