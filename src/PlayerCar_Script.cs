@@ -152,7 +152,7 @@ public class PlayerCar_Script : MonoBehaviour
         ForwardButtonStyle.hover.background = Resources.Load("accel-on") as Texture2D;
         BrakeButtonStyle.normal.background = Resources.Load("brakes-off") as Texture2D;
         BrakeButtonStyle.hover.background = Resources.Load("brakes-on") as Texture2D;
-        steeringTexture = Resources.Load<Texture2D>("steering 1"); ;
+        steeringTexture = Resources.Load<Texture2D>("steering 1");
         ParkingToggleBtn = Resources.Load("parking") as Texture;
         ReverseToggleBtn = Resources.Load("reverse") as Texture;            
         BrakeButtonNormalText = Resources.Load("brakes-off") as Texture;
@@ -257,7 +257,6 @@ public class PlayerCar_Script : MonoBehaviour
         // Only the front wheels steer, at 10 degrees per unit of xAxis.
         FrontLeftWheel.steerAngle = 10 * xAxis;
         FrontRightWheel.steerAngle = 10 * xAxis;            
-        int touchCount = Input.touchCount;
 		// Each tracker is marked clean first. Updating a touch that is still present marks it
 		// dirty again, so any tracker left clean below belongs to a finger that has lifted.
 		foreach( TouchTracker tracker in trackers )
@@ -304,7 +303,7 @@ public class PlayerCar_Script : MonoBehaviour
     }
     public virtual void setMotorTorqueSign()
     {
-        string vName = gameObject.tag.ToString();
+        string vName = gameObject.tag;
         if (vName == "Aventador" || vName == "Ferrociari" || vName == "Houdu GT" || vName == "RoadStreamer")
         {
             throttleValue = -throttleValue;
@@ -488,8 +487,8 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // Remaining seconds split into m:ss. For example, 125 shows as 2:05.
         int timerDuration = (int)(timer - Time.time);
-        float Minutes = Mathf.Floor((int)timerDuration / 60);
-        int Seconds = Mathf.RoundToInt((int)timerDuration % 60);
+        float Minutes = Mathf.Floor(timerDuration / 60);
+        int Seconds = Mathf.RoundToInt(timerDuration % 60);
         if (Seconds < 10)
             GUI.Box(new Rect(w * 0.89f, h * 0.12f, w * 0.14f, h * 0.1f), Minutes + ":" + "0" + Mathf.RoundToInt(Seconds).ToString(), labels);
         else
